@@ -1,0 +1,257 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Debug = UnityEngine.Debug;
+
+
+/// <summary>
+/// Runs the 7×7 planet grid: spreads heat and material between neighbours every fifth frame,
+/// recolours cells, updates the UI and drops collected material onto random cells.
+/// </summary>
+public class Simulation : MonoBehaviour
+{
+    /// <summary>
+    /// Expected to hold 49 cell objects in row-major order; index = line * 7 + column.
+    /// </summary>
+    public List<GameObject> gameObjects;
+    private List<PlanetPieceData> planetDatas = new List<PlanetPieceData>();
+    public Slider slider;
+    int counter = 0;
+    /// <summary>
+    /// Shared with MouseTouch, which increments them on pickup.
+    /// </summary>
+    public static int mouseHavesStone, mouseHavesGus, mouseHavesIce;
+    /// <summary>
+    /// Starting value equals 49 cells × (100 + 100 + 100).
+    /// </summary>
+    int totalWeight = 1470;
+    int AverageTemp;
+
+    MouseTouch mouseTouch;
+
+    DateTime startDataTime;
+    TimeSpan totalTime;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        startDataTime = DateTime.Now;
+      
+        PlanetPieceData.ColorRandom();
+        mouseTouch = GameObject.Find("Cursor").GetComponent<MouseTouch>();
+
+        foreach (GameObject o in gameObjects)
+        {
+            // Every cell starts with 100 of each material at temperature 0.
+            planetDatas.Add(new PlanetPieceData(o, 100, 100, 100, 0f));
+        }
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        totalTime = DateTime.Now - startDataTime;
+
+        counter++;
+
+        // The grid steps only once every 5 frames, so its speed follows frame rate.
+        if (counter == 5)
+        {
+            counter = 0;
+            totalWeight = 0;
+            float temps = 0;
+            for (int x = 0; x <= 6; x++)
+            {
+
+                for (int y = 0; y <= 6; y++)
+                {
+
+
+                    // Each neighbour pair is visited from both sides and updates happen in place,
+                    // so the result depends on scan order.
+                    foreach (PlanetPieceData surrisesData in Surroundings(x, y))
+                    {
+
+                        PlanetPieceData t_data = planetDatas[LineColumnToSerialNumber(x, y)];  //中心の星の
+
+
+                    //                  ▼ 隣の星  大きいと鈍化
+                    if (t_data.temp > surrisesData.temp)
+                        {
+                            // A hotter cell loses 15% per cooler neighbour and a cooler cell gains
+                            // a quarter of the hotter one's temperature; every cell then loses 8%
+                            // per neighbour.
+                            t_data.temp *= 0.85f;
+                        }
+                        //                              ▼ 中心の星
+                        else if (t_data.temp < surrisesData.temp)
+                        {
+                            t_data.temp += surrisesData.temp / 4;
+                        }
+                        t_data.temp *= 0.92f;
+
+                        if (t_data.stone > surrisesData.stone)
+                        {
+                            // Material moves 1 + amount/100 units per pair per step, sized by the
+                            // receiving side; e.g. 250 vs 100 gives 100 - 100/100 - 1 = 2 from the
+                            // richer cell. The amount removed and added differ, so totals are not
+                            // conserved.
+                            t_data.stone -= (int)surrisesData.stone / 100 + 1;
+                            surrisesData.stone += (int)surrisesData.stone / 100 + 1;
+                        }
+                        else if (t_data.stone < surrisesData.stone)
+                        {
+                            surrisesData.stone -= (int)t_data.stone / 100 + 1;
+                            t_data.stone += (int)t_data.stone / 100 + 1;
+                        }
+
+                        if (t_data.gus > surrisesData.gus)
+                        {
+                            t_data.gus -= (int)surrisesData.gus / 100 + 1;
+                            surrisesData.gus += (int)surrisesData.gus / 100 + 1;
+                        }
+                        else if (t_data.gus < surrisesData.gus)
+                        {
+                            surrisesData.gus -= (int)t_data.gus / 100 + 1;
+                            t_data.gus += (int)t_data.gus / 100 + 1;
+                        }
+
+                        if (t_data.ice > surrisesData.ice)
+                        {
+                            t_data.ice -= (int)surrisesData.ice / 100 + 1;
+                            surrisesData.ice += (int)surrisesData.ice / 100 + 1;
+                        }
+                        else if (t_data.ice < surrisesData.ice)
+                        {
+                            surrisesData.ice -= (int)t_data.ice / 100 + 1;
+                            t_data.ice += (int)t_data.ice / 100 + 1;
+                        }
+
+                        // Summed once per neighbour, so edge cells count twice, inner cells four
+                        // times; the totals are weighted by neighbour count.
+                        totalWeight += t_data.stone + t_data.gus + t_data.ice;
+                        temps += t_data.temp;
+
+
+                        //色変えるとこ
+                        t_data.gameObject.GetComponent<SpriteRenderer>().material.color = t_data.ToColor();
+
+
+                    }
+                }
+            }
+
+            // Divided by 49 though temps holds 168 neighbour-weighted samples, so this is not a
+            // plain mean.
+            AverageTemp = Mathf.CeilToInt(temps / 49f);
+            mouseTouch.averageTemp.GetComponent<Text>().text = string.Format("Average temperature : {0}", AverageTemp);
+            mouseTouch.totalWeight.GetComponent<Text>().text = string.Format("Total weight of the current planet : {0}", totalWeight);
+
+            // Integer division: scale is 0 until totalWeight reaches 50000, then rises in whole
+            // steps.
+            transform.localScale = new Vector3(totalWeight / 50000, totalWeight / 50000, 1);
+            // The slider shows elapsed whole seconds since Start.
+            slider.value = Mathf.Floor((float)totalTime.TotalSeconds);
+        }
+
+    }
+
+    //※わざとプライベートにしてある
+    private int LineColumnToSerialNumber(int line, int column)    //行と列から、配列の通し番号に変換　例：(6, 4)->46
+    {
+        // Row-major mapping used by Surroundings; e.g. (6, 4) -> 46.
+        return line * 7 + column;
+    }
+
+
+    private int SerialNumberToLine(int serial)        //配列の通し番号を、行数に変換（小数点切り捨て）　例：46->6
+    {
+        return (int)(serial / 7);
+    }
+
+    private int SerialNumberToColumn(int serial)      //配列の通し番号を、列数に変換（余り算を使って求める）　例：46->4
+    {
+        return (int)(serial % 7);
+    }
+
+    /// <summary>
+    /// Returns 2 to 4 orthogonal neighbours; out-of-range input throws.
+    /// </summary>
+    private List<PlanetPieceData> Surroundings(int line, int column)　//lineとcolumn番目のマスの上下左右を取ってくる
+    {
+        var neighborSquare = new List<PlanetPieceData>();
+        if (line > 6 || line < 0 || column > 6 || column < 0)
+        {
+            Debug.Log("自分で投げたくせに何言ってんだ");
+            throw new ArgumentOutOfRangeException();
+        }
+
+        if (line != 0)
+        {
+            neighborSquare.Add(planetDatas[(line - 1) * 7 + column]);
+        }
+        if (line != 6)
+        {
+            neighborSquare.Add(planetDatas[(line + 1) * 7 + column]);
+        }
+        if (column != 0)
+        {
+            neighborSquare.Add(planetDatas[(line * 7) + (column - 1)]);
+        }
+        if (column != 6)
+        {
+
+            neighborSquare.Add(planetDatas[(line * 7) + (column + 1)]);
+        }
+        return neighborSquare;
+    }
+
+    private void OnTriggerStay2D(Collider2D collision)
+    {
+        if (collision.gameObject.name == "Cursor")
+        {
+            // GetKeyDown inside a trigger-stay callback only fires when a physics step falls on
+            // the key-down frame, so presses can be missed.
+            if (Input.GetKeyDown("a") && mouseHavesStone > 0)
+            {
+                // Int Random.Range excludes 49, so any of the 49 cells can be chosen.
+                planetDatas[UnityEngine.Random.Range(0, 49)].stone += 127;
+                mouseHavesStone--;
+                mouseTouch.stoneText.GetComponent<Text>().text = string.Format("[a] stone : {0}", mouseHavesStone);
+            }
+            if (Input.GetKeyDown("s") && mouseHavesGus > 0)
+            {
+                planetDatas[UnityEngine.Random.Range(0, 49)].gus += 116;
+                mouseHavesGus--;
+                mouseTouch.gusText.GetComponent<Text>().text = string.Format("[s] gus : {0}", mouseHavesGus);
+            }
+            if (Input.GetKeyDown("d") && mouseHavesIce > 0)
+            {
+                planetDatas[UnityEngine.Random.Range(0, 49)].ice += 103;
+                mouseHavesIce--;
+                mouseTouch.iceText.GetComponent<Text>().text = string.Format("[d] ice : {0}", mouseHavesIce);
+            }
+        }
+    }
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        if (collision.gameObject.name == "Cursor")
+        {
+            // While the cursor is over the planet, the divisor drops to 45000 so it draws larger;
+            // integer division applies as in Update.
+            transform.localScale = new Vector3(totalWeight / 45000, totalWeight / 45000, 1);
+        }
+    }
+
+    private void OnTriggerExit2D(Collider2D collision)
+    {
+        if (collision.gameObject.name == "Cursor")
+        {
+            transform.localScale = new Vector3(totalWeight / 50000, totalWeight / 50000, 1);
+        }
+    }
+
+}
