@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The game as the example starts it: the title's button clicked, then frames played from input lines.
+/// </summary>
+public class GameTests
+{
+    public GameTests()
+    {
+        Console.SetError(TextWriter.Null); // the cells' colour log
+        Simulation.mouseHavesStone = Simulation.mouseHavesGus = Simulation.mouseHavesIce = 0;
+        Program.Start();
+    }
+
+    /// <summary>
+    /// The fields of the screen line printed after each input line.
+    /// </summary>
+    private static string[][] Play(string input)
+    {
+        var output = new StringWriter();
+        Program.Run(new StringReader(input), output);
+        return output.ToString().Split('\n').Where(line => line.Contains(" | ")).Select(line => line.Split(" | ")).ToArray();
+    }
+
+    private static Transform Camera => GameObject.Find("Main Camera").transform;
+
+    private static GameObject[] Pickups() => GameObject.FindGameObjectsWithTag("InterstellarMedium");
+
+    private static float Distance(GameObject gameObject, float x, float y) =>
+        (float)Math.Sqrt(Math.Pow(gameObject.transform.position.x - x, 2) + Math.Pow(gameObject.transform.position.y - y, 2));
+
+    [Fact]
+    public void TheTitleButtonLoadsTheSampleSceneWhoseObjectsStart()
+    {
+        Assert.Null(GameObject.Find("Button"));
+        Assert.NotNull(GameObject.Find("Planet"));
+        Assert.Equal("pickups 3", Play("400 300")[0][9]);
+    }
+
+    [Fact]
+    public void PointerMapsTheMouseOntoTheWorldAndScrollsTheCameraAtTheEdges()
+    {
+        Play("460 240");
+        Assert.Equal(1, Pointer.mouseWorldPosition.x, 4);
+        Assert.Equal(-1, Pointer.mouseWorldPosition.y, 4);
+        Assert.Equal(0, Pointer.mouseWorldPosition.z);
+
+        // Inside the 50-pixel bands the camera moves 0.1 per step, both ways in a corner.
+        foreach ((string input, float x, float y) in new[] { ("49 300 10", -1f, 0f), ("50 550 10", -1f, 0f), ("0 0 10", -2f, -1f), ("799 300 10", -1f, -1f), ("750 551 10", -1f, 0f) })
+        {
+            Play(input);
+            Assert.Equal(x, Camera.position.x, 3);
+            Assert.Equal(y, Camera.position.y, 3);
+        }
+
+        Camera.position = new Vector3(-499.95f, 499.95f, -10);
+        Assert.Equal("camera -500.00 500.00", Play("0 599 3")[0][8]);
+        Play("400 300");
+        Assert.Equal(-500, Pointer.mouseWorldPosition.x, 4);
+        Assert.Equal(500, Pointer.mouseWorldPosition.y, 4);
+    }
+
+    [Fact]
+    public void ThePickupFieldIsToppedUpTo160AroundTheOriginAndClearedFarFromTheCamera()
+    {
+        Assert.Equal(new[] { "pickups 3", "pickups 160" }, Play("400 300\n400 300 99").Select(line => line[9]));
+        // Pickups away from the cursor are not pulled, so they stand where they were added.
+        Assert.All(Pickups().Where(p => Distance(p, 0, 0) > 9), p =>
+        {
+            Assert.Equal(Math.Round(p.transform.position.x), p.transform.position.x);
+            Assert.Equal(Math.Round(p.transform.position.y), p.transform.position.y);
+            Assert.InRange(p.transform.position.x, -60, 59);
+            Assert.InRange(p.transform.position.y, -40, 39);
+        });
+
+        GameObject[] before = Pickups();
+        Camera.position = new Vector3(100, 0, -10);
+        Play("400 300");
+        GameObject[] after = Pickups();
+        Assert.All(before, p => Assert.Equal(Distance(p, 100, 0) <= 60, after.Contains(p)));
+        Assert.Equal(before.Count(p => Distance(p, 100, 0) <= 60) + 3, after.Length);
+    }
+}
