@@ -86,4 +86,39 @@ public class GameTests
         Assert.All(before, p => Assert.Equal(Distance(p, 100, 0) <= 60, after.Contains(p)));
         Assert.Equal(before.Count(p => Distance(p, 100, 0) <= 60) + 3, after.Length);
     }
+
+    /// <summary>
+    /// Moves the camera, and the cursor with it, to 300,0, away from where the field adds its pickups.
+    /// </summary>
+    private static void PlayAwayFromTheField()
+    {
+        Camera.position = new Vector3(300, 0, -10);
+        Play("400 300 2");
+    }
+
+    private static GameObject Add(string kind, float x, float y) =>
+        GameObject.Instantiate((GameObject)Resources.Load(kind), new Vector3(x, y, 0), Quaternion.identity);
+
+    [Fact]
+    public void APickupWithin8OfTheCursorIsPulledToItAndOneFartherIsLeftAlone()
+    {
+        PlayAwayFromTheField();
+        GameObject near = Add("stone", 307, 0), far = Add("ice", 300, 8.5f);
+        Play("400 300 40");
+        Assert.DoesNotContain(near, Pickups());
+        Assert.Equal(1, Simulation.mouseHavesStone);
+        Assert.Equal(new Vector3(300, 8.5f, 0), far.transform.position);
+    }
+
+    [Fact]
+    public void TheCursorCollectsWhatItTouchesByTheFirstLetterOfItsName()
+    {
+        PlayAwayFromTheField();
+        GameObject[] touched = { Add("stone", 300.5f, 0), Add("gus", 300, 0.5f), Add("ice", 299.5f, 0), new GameObject("rock") };
+        touched[3].AddComponent<Collider2D>().transform.position = new Vector3(300, -0.5f, 0);
+        Assert.Equal(new[] { "[a] stone : 1", "[s] gus : 1", "[d] ice : 1" }, Play("400 300")[0][1..4]);
+        Assert.Equal((1, 1, 1), (Simulation.mouseHavesStone, Simulation.mouseHavesGus, Simulation.mouseHavesIce));
+        Assert.Empty(Pickups().Intersect(touched));
+        Assert.Null(GameObject.Find("rock"));
+    }
 }
