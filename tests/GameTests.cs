@@ -121,4 +121,63 @@ public class GameTests
         Assert.Empty(Pickups().Intersect(touched));
         Assert.Null(GameObject.Find("rock"));
     }
+
+    private static Simulation Planet => GameObject.Find("Planet").GetComponent<Simulation>();
+
+    private static FieldInfo Field(string name) => typeof(Simulation).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+
+    private static List<PlanetPieceData> Cells => (List<PlanetPieceData>)Field("planetDatas").GetValue(Planet);
+
+    [Fact]
+    public void EveryFifthFrameTheGridTradesHeatAndMaterialAndShowsTheResult()
+    {
+        string[][] lines = Play("400 300 4\n400 300");
+        Assert.Equal(new[] { "", "" }, lines[0][4..6]);
+        Assert.Equal(new[] { "Total weight of the current planet : 50400", "Average temperature : 0", "slider 0", "scale 1" }, lines[1][4..8]);
+
+        Cells[0].stone = 1000;
+        Cells[0].temp = 800;
+        System.Threading.Thread.Sleep(1000);
+        string[] step = Play("400 300 5")[0];
+        // The corner cell gives heat and 2 stone to each of its two neighbours, and 2 more to each
+        // when they are visited; the exchange keeps the amounts.
+        Assert.Equal(800 * 0.85f * 0.92f * 0.85f * 0.92f, Cells[0].temp, 3);
+        Assert.Equal(992, Cells[0].stone);
+        Assert.True(Cells[1].temp > 0 && Cells[7].temp > 0);
+        Assert.Equal((48 * 100 + 1000, 49 * 100, 49 * 100), (Cells.Sum(c => c.stone), Cells.Sum(c => c.gus), Cells.Sum(c => c.ice)));
+        // Each cell is recoloured at its own visit; the last one visited is changed no more after it.
+        Assert.All(Cells, c => Assert.Equal(0.95f, c.gameObject.GetComponent<SpriteRenderer>().material.color.a));
+        Assert.Equal(Cells[48].ToColor(), Cells[48].gameObject.GetComponent<SpriteRenderer>().material.color);
+        int weight = int.Parse(step[4].Split(" : ")[1]);
+        Assert.Matches(@"^Average temperature : [1-9]\d*$", step[5]);
+        Assert.Matches("^slider [12]$", step[6]);
+        Assert.Equal($"scale {weight / 50000}", step[7]);
+    }
+
+    [Fact]
+    public void OverThePlanetAKeyDropsOneCollectedPieceOntoACellAndAwayFromItNone()
+    {
+        Play("400 300 5");
+        Simulation.mouseHavesStone = 1;
+        Simulation.mouseHavesIce = 2;
+        Array.ForEach(Pickups(), GameObject.Destroy); // none is collected in the frame of the keys
+        (int stone, int gus, int ice) = (Cells.Sum(c => c.stone), Cells.Sum(c => c.gus), Cells.Sum(c => c.ice));
+        Assert.Equal(new[] { "[a] stone : 0", "[s] gus : 0", "[d] ice : 1" }, Play("400 300 1 asd")[0][1..4]);
+        Assert.Equal((stone + 127, gus, ice + 103), (Cells.Sum(c => c.stone), Cells.Sum(c => c.gus), Cells.Sum(c => c.ice)));
+        Assert.Equal((0, 0, 1), (Simulation.mouseHavesStone, Simulation.mouseHavesGus, Simulation.mouseHavesIce));
+
+        Play("740 540 2");
+        Array.ForEach(Pickups(), GameObject.Destroy);
+        int collected = Simulation.mouseHavesIce;
+        Play("740 540 1 d");
+        Assert.Equal((collected, ice + 103), (Simulation.mouseHavesIce, Cells.Sum(c => c.ice)));
+    }
+
+    [Fact]
+    public void OverThePlanetItsScaleIsTheWeightOver45000AndAwayOver50000()
+    {
+        Play("740 540 5");
+        Field("totalWeight").SetValue(Planet, 95000);
+        Assert.Equal(new[] { "scale 2", "scale 1" }, Play("400 300 2\n740 540 2").Select(line => line[7]));
+    }
 }

@@ -134,7 +134,7 @@ namespace UnityEngine
         /// <summary>
         /// One fixed step of 0.02 s per frame.
         /// </summary>
-        public const float fixedDeltaTime = 0.02f;
+        internal const float fixedDeltaTime = 0.02f;
 
         public static void RunFrame()
         {
