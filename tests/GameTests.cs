@@ -128,6 +128,12 @@ public class GameTests
 
     private static List<PlanetPieceData> Cells => (List<PlanetPieceData>)Field("planetDatas").GetValue(Planet);
 
+    private static (int stone, int gus, int ice) Totals()
+    {
+        List<PlanetPieceData> cells = Cells;
+        return (cells.Sum(c => c.stone), cells.Sum(c => c.gus), cells.Sum(c => c.ice));
+    }
+
     [Fact]
     public void EveryFifthFrameTheGridTradesHeatAndMaterialAndShowsTheResult()
     {
@@ -144,7 +150,7 @@ public class GameTests
         Assert.Equal(800 * 0.85f * 0.92f * 0.85f * 0.92f, Cells[0].temp, 3);
         Assert.Equal(992, Cells[0].stone);
         Assert.True(Cells[1].temp > 0 && Cells[7].temp > 0);
-        Assert.Equal((48 * 100 + 1000, 49 * 100, 49 * 100), (Cells.Sum(c => c.stone), Cells.Sum(c => c.gus), Cells.Sum(c => c.ice)));
+        Assert.Equal((48 * 100 + 1000, 49 * 100, 49 * 100), Totals());
         // Each cell is recoloured at its own visit; the last one visited is changed no more after it.
         Assert.All(Cells, c => Assert.Equal(0.95f, c.gameObject.GetComponent<SpriteRenderer>().material.color.a));
         Assert.Equal(Cells[48].ToColor(), Cells[48].gameObject.GetComponent<SpriteRenderer>().material.color);
@@ -161,16 +167,16 @@ public class GameTests
         Simulation.mouseHavesStone = 1;
         Simulation.mouseHavesIce = 2;
         Array.ForEach(Pickups(), GameObject.Destroy); // none is collected in the frame of the keys
-        (int stone, int gus, int ice) = (Cells.Sum(c => c.stone), Cells.Sum(c => c.gus), Cells.Sum(c => c.ice));
+        (int stone, int gus, int ice) = Totals();
         Assert.Equal(new[] { "[a] stone : 0", "[s] gus : 0", "[d] ice : 1" }, Play("400 300 1 asd")[0][1..4]);
-        Assert.Equal((stone + 127, gus, ice + 103), (Cells.Sum(c => c.stone), Cells.Sum(c => c.gus), Cells.Sum(c => c.ice)));
+        Assert.Equal((stone + 127, gus, ice + 103), Totals());
         Assert.Equal((0, 0, 1), (Simulation.mouseHavesStone, Simulation.mouseHavesGus, Simulation.mouseHavesIce));
 
         Play("740 540 2");
         Array.ForEach(Pickups(), GameObject.Destroy);
         int collected = Simulation.mouseHavesIce;
         Play("740 540 1 d");
-        Assert.Equal((collected, ice + 103), (Simulation.mouseHavesIce, Cells.Sum(c => c.ice)));
+        Assert.Equal((collected, ice + 103), (Simulation.mouseHavesIce, Totals().ice));
     }
 
     [Fact]
