@@ -43,19 +43,18 @@ public class Interstellarmedium : MonoBehaviour
         }
 
         // Up to three pickups, one per kind, spawn per frame until 160 exist. Random.Range with
-        // ints excludes the max, so x spans -60..59 and y spans -40..39, around the world origin
-        // rather than the camera.
+        // ints excludes the max, so x spans -60..59 and y spans -40..39 around the camera.
         if (GameObject.FindGameObjectsWithTag("InterstellarMedium").Length < 160)
         {
-            Instantiate(stone, new Vector3(Random.Range(-60, 60), Random.Range(-40, 40), 0), Quaternion.identity);
+            Instantiate(stone, new Vector3(Camera.main.transform.position.x + Random.Range(-60, 60), Camera.main.transform.position.y + Random.Range(-40, 40), 0), Quaternion.identity);
         }
         if (GameObject.FindGameObjectsWithTag("InterstellarMedium").Length < 160)
         {
-            Instantiate(gus, new Vector3(Random.Range(-60, 60), Random.Range(-40, 40), 0), Quaternion.identity);
+            Instantiate(gus, new Vector3(Camera.main.transform.position.x + Random.Range(-60, 60), Camera.main.transform.position.y + Random.Range(-40, 40), 0), Quaternion.identity);
         }
         if (GameObject.FindGameObjectsWithTag("InterstellarMedium").Length < 160)
         {
-            Instantiate(ice, new Vector3(Random.Range(-60, 60), Random.Range(-40, 40), 0), Quaternion.identity);
+            Instantiate(ice, new Vector3(Camera.main.transform.position.x + Random.Range(-60, 60), Camera.main.transform.position.y + Random.Range(-40, 40), 0), Quaternion.identity);
         }
     }
 }

@@ -25,10 +25,11 @@ public class Simulation : MonoBehaviour
     /// <summary>
     /// Starting value equals 49 cells × (100 + 100 + 100).
     /// </summary>
-    int totalWeight = 1470;
+    int totalWeight = 14700;
     int AverageTemp;
 
     MouseTouch mouseTouch;
+    bool cursorOver;
 
     DateTime startDataTime;
     TimeSpan totalTime;
@@ -52,6 +53,7 @@ public class Simulation : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        DropMaterial();
         totalTime = DateTime.Now - startDataTime;
 
         counter++;
@@ -129,10 +131,6 @@ public class Simulation : MonoBehaviour
                             t_data.ice += (int)t_data.ice / 100 + 1;
                         }
 
-                        // Summed once per neighbour, so edge cells count twice, inner cells four
-                        // times; the totals are weighted by neighbour count.
-                        totalWeight += t_data.stone + t_data.gus + t_data.ice;
-                        temps += t_data.temp;
 
 
                         //色変えるとこ
@@ -143,15 +141,19 @@ public class Simulation : MonoBehaviour
                 }
             }
 
-            // Divided by 49 though temps holds 168 neighbour-weighted samples, so this is not a
-            // plain mean.
+            // Each cell is summed once, after the scan.
+            foreach (PlanetPieceData data in planetDatas)
+            {
+                totalWeight += data.stone + data.gus + data.ice;
+                temps += data.temp;
+            }
+
             AverageTemp = Mathf.CeilToInt(temps / 49f);
             mouseTouch.averageTemp.GetComponent<Text>().text = string.Format("Average temperature : {0}", AverageTemp);
             mouseTouch.totalWeight.GetComponent<Text>().text = string.Format("Total weight of the current planet : {0}", totalWeight);
 
-            // Integer division: scale is 0 until totalWeight reaches 50000, then rises in whole
-            // steps.
-            transform.localScale = new Vector3(totalWeight / 50000, totalWeight / 50000, 1);
+            // The scale follows the weight smoothly.
+            transform.localScale = new Vector3(totalWeight / 50000f, totalWeight / 50000f, 1);
             // The slider shows elapsed whole seconds since Start.
             slider.value = Mathf.Floor((float)totalTime.TotalSeconds);
         }
@@ -208,12 +210,11 @@ public class Simulation : MonoBehaviour
         return neighborSquare;
     }
 
-    private void OnTriggerStay2D(Collider2D collision)
+    // Called from Update, so each key press is read once whatever the number of physics steps.
+    private void DropMaterial()
     {
-        if (collision.gameObject.name == "Cursor")
+        if (cursorOver)
         {
-            // GetKeyDown inside a trigger-stay callback only fires when a physics step falls on
-            // the key-down frame, so presses can be missed.
             if (Input.GetKeyDown("a") && mouseHavesStone > 0)
             {
                 // Int Random.Range excludes 49, so any of the 49 cells can be chosen.
@@ -240,9 +241,9 @@ public class Simulation : MonoBehaviour
     {
         if (collision.gameObject.name == "Cursor")
         {
-            // While the cursor is over the planet, the divisor drops to 45000 so it draws larger;
-            // integer division applies as in Update.
-            transform.localScale = new Vector3(totalWeight / 45000, totalWeight / 45000, 1);
+            // While the cursor is over the planet, the divisor drops to 45000 so it draws larger.
+            cursorOver = true;
+            transform.localScale = new Vector3(totalWeight / 45000f, totalWeight / 45000f, 1);
         }
     }
 
@@ -250,7 +251,8 @@ public class Simulation : MonoBehaviour
     {
         if (collision.gameObject.name == "Cursor")
         {
-            transform.localScale = new Vector3(totalWeight / 50000, totalWeight / 50000, 1);
+            cursorOver = false;
+            transform.localScale = new Vector3(totalWeight / 50000f, totalWeight / 50000f, 1);
         }
     }
 

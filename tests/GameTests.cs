@@ -40,7 +40,9 @@ public class GameTests
     {
         Assert.Null(GameObject.Find("Button"));
         Assert.NotNull(GameObject.Find("Planet"));
-        Assert.Equal("pickups 3", Play("400 300")[0][9]);
+        // The cursor starts over the planet, which draws at the starting weight over 45000.
+        string[] line = Play("400 300")[0];
+        Assert.Equal(($"scale {14700 / 45000f}", "pickups 3"), (line[7], line[9]));
     }
 
     [Fact]
@@ -67,7 +69,7 @@ public class GameTests
     }
 
     [Fact]
-    public void ThePickupFieldIsToppedUpTo160AroundTheOriginAndClearedFarFromTheCamera()
+    public void ThePickupFieldIsToppedUpTo160AroundTheCameraAndClearedFarFromIt()
     {
         Assert.Equal(new[] { "pickups 3", "pickups 160" }, Play("400 300\n400 300 99").Select(line => line[9]));
         // Pickups away from the cursor are not pulled, so they stand where they were added.
@@ -85,14 +87,23 @@ public class GameTests
         GameObject[] after = Pickups();
         Assert.All(before, p => Assert.Equal(Distance(p, 100, 0) <= 60, after.Contains(p)));
         Assert.Equal(before.Count(p => Distance(p, 100, 0) <= 60) + 3, after.Length);
+
+        Camera.position = new Vector3(300, 0, -10);
+        Assert.Equal("pickups 160", Play("400 300 99")[0][9]);
+        Assert.All(Pickups(), p => Assert.InRange(p.transform.position.x, 240, 359));
     }
 
     /// <summary>
-    /// Moves the camera, and the cursor with it, to 300,0, away from where the field adds its pickups.
+    /// Moves the camera, and the cursor with it, to 300,0, with 170 pickups out of the cursor's reach
+    /// there, so that the field adds none.
     /// </summary>
     private static void PlayAwayFromTheField()
     {
         Camera.position = new Vector3(300, 0, -10);
+        for (int i = 0; i < 170; i++)
+        {
+            Add("gus", 330, 30);
+        }
         Play("400 300 2");
     }
 
@@ -139,7 +150,7 @@ public class GameTests
     {
         string[][] lines = Play("400 300 4\n400 300");
         Assert.Equal(new[] { "", "" }, lines[0][4..6]);
-        Assert.Equal(new[] { "Total weight of the current planet : 50400", "Average temperature : 0", "slider 0", "scale 1" }, lines[1][4..8]);
+        Assert.Equal(new[] { "Total weight of the current planet : 14700", "Average temperature : 0", "slider 0", $"scale {14700 / 50000f}" }, lines[1][4..8]);
 
         Cells[0].stone = 1000;
         Cells[0].temp = 800;
@@ -154,10 +165,10 @@ public class GameTests
         // Each cell is recoloured at its own visit; the last one visited is changed no more after it.
         Assert.All(Cells, c => Assert.Equal(0.95f, c.gameObject.GetComponent<SpriteRenderer>().material.color.a));
         Assert.Equal(Cells[48].ToColor(), Cells[48].gameObject.GetComponent<SpriteRenderer>().material.color);
-        int weight = int.Parse(step[4].Split(" : ")[1]);
+        Assert.Equal("Total weight of the current planet : 15600", step[4]);
         Assert.Matches(@"^Average temperature : [1-9]\d*$", step[5]);
         Assert.Matches("^slider [12]$", step[6]);
-        Assert.Equal($"scale {weight / 50000}", step[7]);
+        Assert.Equal($"scale {15600 / 50000f}", step[7]);
     }
 
     [Fact]
@@ -172,6 +183,13 @@ public class GameTests
         Assert.Equal((stone + 127, gus, ice + 103), Totals());
         Assert.Equal((0, 0, 1), (Simulation.mouseHavesStone, Simulation.mouseHavesGus, Simulation.mouseHavesIce));
 
+        // A frame with two physics steps drops once per press.
+        Simulation.mouseHavesStone = 2;
+        Array.ForEach(Pickups(), GameObject.Destroy);
+        Input.keysDown.Add("a");
+        typeof(Collider2D).Assembly.GetType("UnityEngine.Physics2D").GetMethod("Simulate", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+        Assert.Equal("[a] stone : 1", Play("400 300 1 a")[0][1]);
+
         Play("740 540 2");
         Array.ForEach(Pickups(), GameObject.Destroy);
         int collected = Simulation.mouseHavesIce;
@@ -183,7 +201,7 @@ public class GameTests
     public void OverThePlanetItsScaleIsTheWeightOver45000AndAwayOver50000()
     {
         Play("740 540 5");
-        Field("totalWeight").SetValue(Planet, 95000);
-        Assert.Equal(new[] { "scale 2", "scale 1" }, Play("400 300 2\n740 540 2").Select(line => line[7]));
+        Field("totalWeight").SetValue(Planet, 90000);
+        Assert.Equal(new[] { "scale 2", "scale 1.8" }, Play("400 300 2\n740 540 2").Select(line => line[7]));
     }
 }
