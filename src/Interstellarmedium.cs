@@ -44,17 +44,18 @@ public class Interstellarmedium : MonoBehaviour
 
         // Up to three pickups, one per kind, spawn per frame until 160 exist. Random.Range with
         // ints excludes the max, so x spans -60..59 and y spans -40..39 around the camera.
+        Vector3 cameraPosition = Camera.main.transform.position;
         if (GameObject.FindGameObjectsWithTag("InterstellarMedium").Length < 160)
         {
-            Instantiate(stone, new Vector3(Camera.main.transform.position.x + Random.Range(-60, 60), Camera.main.transform.position.y + Random.Range(-40, 40), 0), Quaternion.identity);
+            Instantiate(stone, new Vector3(cameraPosition.x + Random.Range(-60, 60), cameraPosition.y + Random.Range(-40, 40), 0), Quaternion.identity);
         }
         if (GameObject.FindGameObjectsWithTag("InterstellarMedium").Length < 160)
         {
-            Instantiate(gus, new Vector3(Camera.main.transform.position.x + Random.Range(-60, 60), Camera.main.transform.position.y + Random.Range(-40, 40), 0), Quaternion.identity);
+            Instantiate(gus, new Vector3(cameraPosition.x + Random.Range(-60, 60), cameraPosition.y + Random.Range(-40, 40), 0), Quaternion.identity);
         }
         if (GameObject.FindGameObjectsWithTag("InterstellarMedium").Length < 160)
         {
-            Instantiate(ice, new Vector3(Camera.main.transform.position.x + Random.Range(-60, 60), Camera.main.transform.position.y + Random.Range(-40, 40), 0), Quaternion.identity);
+            Instantiate(ice, new Vector3(cameraPosition.x + Random.Range(-60, 60), cameraPosition.y + Random.Range(-40, 40), 0), Quaternion.identity);
         }
     }
 }

@@ -132,7 +132,6 @@ public class Simulation : MonoBehaviour
                         }
 
 
-
                         //色変えるとこ
                         t_data.gameObject.GetComponent<SpriteRenderer>().material.color = t_data.ToColor();
 
