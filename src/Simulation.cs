@@ -31,13 +31,13 @@ public class Simulation : MonoBehaviour
     MouseTouch mouseTouch;
     bool cursorOver;
 
-    DateTime startDataTime;
+    DateTime startDateTime;
     TimeSpan totalTime;
 
     // Start is called before the first frame update
     void Start()
     {
-        startDataTime = DateTime.Now;
+        startDateTime = DateTime.Now;
       
         PlanetPieceData.ColorRandom();
         mouseTouch = GameObject.Find("Cursor").GetComponent<MouseTouch>();
@@ -54,7 +54,7 @@ public class Simulation : MonoBehaviour
     void Update()
     {
         DropMaterial();
-        totalTime = DateTime.Now - startDataTime;
+        totalTime = DateTime.Now - startDateTime;
 
         counter++;
 
@@ -73,67 +73,67 @@ public class Simulation : MonoBehaviour
 
                     // Each neighbour pair is visited from both sides and updates happen in place,
                     // so the result depends on scan order.
-                    foreach (PlanetPieceData surrisesData in Surroundings(x, y))
+                    foreach (PlanetPieceData neighborData in Surroundings(x, y))
                     {
 
-                        PlanetPieceData t_data = planetDatas[LineColumnToSerialNumber(x, y)];  //中心の星の
+                        PlanetPieceData centerData = planetDatas[LineColumnToSerialNumber(x, y)];  //中心の星の
 
 
                     //                  ▼ 隣の星  大きいと鈍化
-                    if (t_data.temp > surrisesData.temp)
+                    if (centerData.temp > neighborData.temp)
                         {
                             // A hotter cell loses 15% per cooler neighbour and a cooler cell gains
                             // a quarter of the hotter one's temperature; every cell then loses 8%
                             // per neighbour.
-                            t_data.temp *= 0.85f;
+                            centerData.temp *= 0.85f;
                         }
                         //                              ▼ 中心の星
-                        else if (t_data.temp < surrisesData.temp)
+                        else if (centerData.temp < neighborData.temp)
                         {
-                            t_data.temp += surrisesData.temp / 4;
+                            centerData.temp += neighborData.temp / 4;
                         }
-                        t_data.temp *= 0.92f;
+                        centerData.temp *= 0.92f;
 
-                        if (t_data.stone > surrisesData.stone)
+                        if (centerData.stone > neighborData.stone)
                         {
                             // Material moves 1 + amount/100 units per pair per step, sized by the
                             // receiving side; e.g. 250 vs 100 gives 100 - 100/100 - 1 = 2 from the
                             // richer cell. The amount removed and added differ, so totals are not
                             // conserved.
-                            t_data.stone -= (int)surrisesData.stone / 100 + 1;
-                            surrisesData.stone += (int)surrisesData.stone / 100 + 1;
+                            centerData.stone -= (int)neighborData.stone / 100 + 1;
+                            neighborData.stone += (int)neighborData.stone / 100 + 1;
                         }
-                        else if (t_data.stone < surrisesData.stone)
+                        else if (centerData.stone < neighborData.stone)
                         {
-                            surrisesData.stone -= (int)t_data.stone / 100 + 1;
-                            t_data.stone += (int)t_data.stone / 100 + 1;
-                        }
-
-                        if (t_data.gus > surrisesData.gus)
-                        {
-                            t_data.gus -= (int)surrisesData.gus / 100 + 1;
-                            surrisesData.gus += (int)surrisesData.gus / 100 + 1;
-                        }
-                        else if (t_data.gus < surrisesData.gus)
-                        {
-                            surrisesData.gus -= (int)t_data.gus / 100 + 1;
-                            t_data.gus += (int)t_data.gus / 100 + 1;
+                            neighborData.stone -= (int)centerData.stone / 100 + 1;
+                            centerData.stone += (int)centerData.stone / 100 + 1;
                         }
 
-                        if (t_data.ice > surrisesData.ice)
+                        if (centerData.gus > neighborData.gus)
                         {
-                            t_data.ice -= (int)surrisesData.ice / 100 + 1;
-                            surrisesData.ice += (int)surrisesData.ice / 100 + 1;
+                            centerData.gus -= (int)neighborData.gus / 100 + 1;
+                            neighborData.gus += (int)neighborData.gus / 100 + 1;
                         }
-                        else if (t_data.ice < surrisesData.ice)
+                        else if (centerData.gus < neighborData.gus)
                         {
-                            surrisesData.ice -= (int)t_data.ice / 100 + 1;
-                            t_data.ice += (int)t_data.ice / 100 + 1;
+                            neighborData.gus -= (int)centerData.gus / 100 + 1;
+                            centerData.gus += (int)centerData.gus / 100 + 1;
+                        }
+
+                        if (centerData.ice > neighborData.ice)
+                        {
+                            centerData.ice -= (int)neighborData.ice / 100 + 1;
+                            neighborData.ice += (int)neighborData.ice / 100 + 1;
+                        }
+                        else if (centerData.ice < neighborData.ice)
+                        {
+                            neighborData.ice -= (int)centerData.ice / 100 + 1;
+                            centerData.ice += (int)centerData.ice / 100 + 1;
                         }
 
 
                         //色変えるとこ
-                        t_data.gameObject.GetComponent<SpriteRenderer>().material.color = t_data.ToColor();
+                        centerData.gameObject.GetComponent<SpriteRenderer>().material.color = centerData.ToColor();
 
 
                     }
