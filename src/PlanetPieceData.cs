@@ -87,7 +87,7 @@ public class PlanetPieceData    //固体成分含有率を表現するデータ�
         Debug.Log(string.Format("red : {0} , green : {1} , blue : {2}",red, green, blue));
         // Blends toward pure red: 0 at or below temperature 0, full red at 800 or more; e.g. 400
         // gives half.
-        var second = Mathf.Clamp((float)this.temp / 800f, 0, 1f);
+        var second = Mathf.Clamp(this.temp / 800f, 0, 1f);
         var redBlended = red * (1 - second) + Color.red.r * second;
         var greenBlended = green * (1 - second) + Color.red.g * second;
         var blueBlended = blue * (1 - second) + Color.red.b * second;

@@ -100,35 +100,35 @@ public class Simulation : MonoBehaviour
                             // receiving side; e.g. 250 vs 100 gives 100 - 100/100 - 1 = 2 from the
                             // richer cell. The amount removed and added differ, so totals are not
                             // conserved.
-                            centerData.stone -= (int)neighborData.stone / 100 + 1;
-                            neighborData.stone += (int)neighborData.stone / 100 + 1;
+                            centerData.stone -= neighborData.stone / 100 + 1;
+                            neighborData.stone += neighborData.stone / 100 + 1;
                         }
                         else if (centerData.stone < neighborData.stone)
                         {
-                            neighborData.stone -= (int)centerData.stone / 100 + 1;
-                            centerData.stone += (int)centerData.stone / 100 + 1;
+                            neighborData.stone -= centerData.stone / 100 + 1;
+                            centerData.stone += centerData.stone / 100 + 1;
                         }
 
                         if (centerData.gus > neighborData.gus)
                         {
-                            centerData.gus -= (int)neighborData.gus / 100 + 1;
-                            neighborData.gus += (int)neighborData.gus / 100 + 1;
+                            centerData.gus -= neighborData.gus / 100 + 1;
+                            neighborData.gus += neighborData.gus / 100 + 1;
                         }
                         else if (centerData.gus < neighborData.gus)
                         {
-                            neighborData.gus -= (int)centerData.gus / 100 + 1;
-                            centerData.gus += (int)centerData.gus / 100 + 1;
+                            neighborData.gus -= centerData.gus / 100 + 1;
+                            centerData.gus += centerData.gus / 100 + 1;
                         }
 
                         if (centerData.ice > neighborData.ice)
                         {
-                            centerData.ice -= (int)neighborData.ice / 100 + 1;
-                            neighborData.ice += (int)neighborData.ice / 100 + 1;
+                            centerData.ice -= neighborData.ice / 100 + 1;
+                            neighborData.ice += neighborData.ice / 100 + 1;
                         }
                         else if (centerData.ice < neighborData.ice)
                         {
-                            neighborData.ice -= (int)centerData.ice / 100 + 1;
-                            centerData.ice += (int)centerData.ice / 100 + 1;
+                            neighborData.ice -= centerData.ice / 100 + 1;
+                            centerData.ice += centerData.ice / 100 + 1;
                         }
 
 
@@ -169,12 +169,12 @@ public class Simulation : MonoBehaviour
 
     private int SerialNumberToLine(int serial)        //配列の通し番号を、行数に変換（小数点切り捨て）　例：46->6
     {
-        return (int)(serial / 7);
+        return serial / 7;
     }
 
     private int SerialNumberToColumn(int serial)      //配列の通し番号を、列数に変換（余り算を使って求める）　例：46->4
     {
-        return (int)(serial % 7);
+        return serial % 7;
     }
 
     /// <summary>
