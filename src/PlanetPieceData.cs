@@ -87,10 +87,10 @@ public class PlanetPieceData    //固体成分含有率を表現するデータ�
         Debug.Log(string.Format("red : {0} , green : {1} , blue : {2}",red, green, blue));
         // Blends toward pure red: 0 at or below temperature 0, full red at 800 or more; e.g. 400
         // gives half.
-        var second = Mathf.Clamp(this.temp / 800f, 0, 1f);
-        var redBlended = red * (1 - second) + Color.red.r * second;
-        var greenBlended = green * (1 - second) + Color.red.g * second;
-        var blueBlended = blue * (1 - second) + Color.red.b * second;
+        var heatBlend = Mathf.Clamp(this.temp / 800f, 0, 1f);
+        var redBlended = red * (1 - heatBlend) + Color.red.r * heatBlend;
+        var greenBlended = green * (1 - heatBlend) + Color.red.g * heatBlend;
+        var blueBlended = blue * (1 - heatBlend) + Color.red.b * heatBlend;
         Debug.Log(string.Format("red : {0} , green : {1} , blue : {2} (温度ブレンド後)", redBlended, greenBlended, blueBlended));
 
         
