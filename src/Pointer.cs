@@ -15,8 +15,7 @@ public class Pointer : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        GameObject c = GameObject.Find("Main Camera");
-        _mainCamera = c.GetComponent<Camera>();
+        _mainCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
     }
 
     // Update is called once per frame
