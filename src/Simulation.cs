@@ -97,9 +97,8 @@ public class Simulation : MonoBehaviour
                         if (centerData.stone > neighborData.stone)
                         {
                             // Material moves 1 + amount/100 units per pair per step, sized by the
-                            // receiving side; e.g. 250 vs 100 gives 100 - 100/100 - 1 = 2 from the
-                            // richer cell. The amount removed and added differ, so totals are not
-                            // conserved.
+                            // receiving side; e.g. 250 vs 100 moves 100/100 + 1 = 2 from the richer
+                            // cell, and the same amount is added, so totals are kept.
                             centerData.stone -= neighborData.stone / 100 + 1;
                             neighborData.stone += neighborData.stone / 100 + 1;
                         }
